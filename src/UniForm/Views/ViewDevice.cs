@@ -283,6 +283,7 @@ namespace UniForm.Views
             try
             {
                 ToolTip_Refresh();
+                PipeInit();
             }
             catch (Exception ex)
             {
@@ -372,7 +373,7 @@ namespace UniForm.Views
             {
                 // Labels and panels bound to data are shown only when the current user may read
                 // device data; other bound controls stay visible.
-                bool enabled = UserInterface.GetInstance().IsReadable(UserPermitItemDef.DeviceDataView);
+                bool enabled = UserInterfaceForm.GetInstance().IsReadable(UserPermitItemDef.DeviceDataView);
                 for (i = 0; i < showStat.BindList.Count; i++)
                 {
                     ctrlname = showStat.BindList[i].ctrlname;

@@ -1,0 +1,9 @@
+namespace UniLib.DataDef.DevConfig
+{
+    /// <summary>
+    /// The device settings (DevCfgUsrCfg.xml under the program's folder). Nothing is read from it yet.
+    /// </summary>
+    public class DevCfgUsrCfg
+    {
+    }
+}
