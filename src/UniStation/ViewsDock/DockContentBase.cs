@@ -271,6 +271,20 @@ namespace UniStation.ViewsDock
         }
 
         /// <summary>
+        /// Shown as a plain window, outside a DockPanel, a close by the user or the code hides it, as
+        /// HideOnClose asks; within a DockPanel the panel does that.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (HideOnClose && DockPanel == null && e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Visible = false;
+            }
+            base.OnFormClosing(e);
+        }
+
+        /// <summary>
         /// Runs once on first display, after all child controls exist.
         /// </summary>
         private void DockContentBase_Shown(object sender, EventArgs e)
