@@ -219,8 +219,7 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
         private List<int> GetID(string text)
         {
             List<int> ids = new List<int>();
-            // The char overload of Split with options is available on .NET Core 2.0 and later.
-            var strs = text.Split(',', StringSplitOptions.RemoveEmptyEntries);
+            var strs = text.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var item in strs)
             {
                 try

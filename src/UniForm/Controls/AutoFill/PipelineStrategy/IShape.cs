@@ -1,0 +1,9 @@
+using UniForm.Controls.AutoFill.Shared;
+
+namespace UniForm.Controls.AutoFill.PipelineStrategy
+{
+    public interface IShape
+    {
+        ControlView GetControlView(Control control);
+    }
+}
