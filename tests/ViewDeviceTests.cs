@@ -94,8 +94,10 @@ namespace UniForm.Tests
 
             view.SetPreview(true);
             Assert.Equal("80", view.lblTemp.Text);
+            instrument.Push(new DataStruct { Name = "Temp", Value = 35, State = DataState.State_normal, Min = 0, Max = 300, Set = 120 });
+            Assert.Equal("80", view.lblTemp.Text);
             view.SetPreview(false);
-            Assert.Equal("30", view.lblTemp.Text);
+            Assert.Equal("35", view.lblTemp.Text);
 
             view.Size = new Size(984, 656);
             Assert.Equal(new Point(110, 110), view.lblTemp.Location);

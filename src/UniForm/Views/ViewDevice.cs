@@ -384,7 +384,12 @@ namespace UniForm.Views
                     }
                     var ctrl = ctrls[0];
                     // All old bindings are cleared in a first pass so no control is left bound to
-                    // the previous state when two entries share a control.
+                    // the previous state when two entries share a control. Mono keeps a cleared
+                    // binding listening to its source, so it is told never to update the control.
+                    foreach (Binding binding in ctrl.DataBindings)
+                    {
+                        binding.ControlUpdateMode = ControlUpdateMode.Never;
+                    }
                     ctrl.DataBindings.Clear();
                 }
 
