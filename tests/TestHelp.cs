@@ -37,6 +37,7 @@ namespace UniForm.Tests
             "<UserPermitStruct><Item>DeviceDataView</Item><Permit>READ</Permit></UserPermitStruct></Permits></UserStruct>" +
             "<UserStruct><Name>eng</Name><Password>pw2</Password><Permits>" +
             "<UserPermitStruct><Item>DeviceDataView</Item><Permit>READ WRITE</Permit></UserPermitStruct></Permits></UserStruct>" +
+            "<UserStruct><Name>guest</Name><Password>pw3</Password></UserStruct>" +
             "</Users></UserList>";
 
         /// <summary>

@@ -26,6 +26,13 @@ namespace UniForm.Tests
             Init(layout);
         }
 
+        public int PipeInits;
+
+        protected override void PipeInit()
+        {
+            PipeInits++;
+        }
+
         public string ToolTipOf(Control control)
         {
             var tip = (ToolTip)typeof(ViewDevice).GetField("toolTip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this);
@@ -68,6 +75,7 @@ namespace UniForm.Tests
             view.Show();
             Application.DoEvents();
 
+            Assert.Equal(1, view.PipeInits);
             Assert.Equal("Oven", view.lblTitle.Text);
             Assert.Equal("25.5", view.lblTemp.Text);
             Assert.Equal("101.3", view.lblPres.Text);
@@ -109,9 +117,9 @@ namespace UniForm.Tests
         }
 
         [Fact]
-        public void ViewDevice_SmallerWindowKeepsControls_UnrangedValueGetsNoTooltip()
+        public void ViewDevice_WithoutReadPermit_HidesLabels_SmallerWindowKeepsControls_UnrangedValueGetsNoTooltip()
         {
-            TestHelp.SignIn("op", "pw");
+            TestHelp.SignIn("guest", "pw3");
             TestHelp.Write("Layout/TestDevice.xml", Layout);
             var instrument = NewInstrument();
             instrument.SetData(new DataStruct { Name = "Temp", Value = 25.5 });
@@ -119,6 +127,8 @@ namespace UniForm.Tests
             view.Show();
             Application.DoEvents();
 
+            Assert.False(view.lblTemp.Visible);
+            Assert.True(view.lblTitle.Visible);
             view.Size = new Size(600, 300);
 
             Assert.Equal(new Point(10, 10), view.lblTemp.Location);
