@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using UniForm.Controls;
@@ -6,6 +7,7 @@ using UniForm.Controls.AutoFill.AbstractFactory;
 using UniForm.Controls.AutoFill.Help;
 using UniForm.Controls.AutoFill.Method;
 using UniForm.Controls.AutoFill.PipelineStrategy;
+using UniForm.Controls.AutoFill.Shared;
 using Xunit;
 
 namespace UniForm.Tests
@@ -91,6 +93,24 @@ namespace UniForm.Tests
                 Assert.Equal(Color.White, d.A.Points[0].Gas);
                 d.Flow.Text = "0.9";
                 Assert.Equal(Color.Blue, d.F.Points[0].Gas);
+            }
+        }
+
+        [Fact]
+        public void Trace_PassesASwitchStoredAsTheValueOfItsPairs()
+        {
+            var inlet = Pipe("w1In", Pipeline.PipeType.TYPE_0, 10, 40, 100, 6);
+            var outlet = Pipe("w1Out", Pipeline.PipeType.TYPE_0, 144, 40, 100, 6);
+            using (var form = NewForm(inlet, new SwitchBV { Name = "w1S", Location = new Point(104, 10), Size = new Size(40, 40) }, outlet))
+            {
+                var help = new UniViewPipeline { bindcontrolViews = new List<ControlView>() };
+                var switches = help.GetControlViews(help.GetControls(form, typeof(SwitchBV)));
+                help.GetControlViews(help.GetControls(form, typeof(Pipeline))).ForEach(p => help.SetBindPoints(switches, p, (a, b) => { }));
+                var visited = new List<BindPoint>();
+
+                help.SetSourceNodes(new BindPoint { Name = "w1In" }, visited, (a, b) => { });
+
+                Assert.Contains(visited, p => p.Name == "w1Out");
             }
         }
 

@@ -211,7 +211,10 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
                     bindpoints.AddRange(kvp.Value);
                     continue;
                 }
-                bindpoints.AddRange(kvp.Value.FindAll(x => x.Name == name));
+                if (kvp.Value.Any(x => x.Name == name))
+                {
+                    bindpoints.Add(kvp.Key);
+                }
             }
             return bindpoints;
         }
