@@ -17,6 +17,7 @@ namespace System.Windows.Forms
         public void Init<TEnum>(LanguageDef lan)
         {
             this.Items.Clear();
+            ItemPairs.Clear();
             var names = System.Enum.GetNames(typeof(TEnum));
             List<string> item = EnumExtension.GetDescs<TEnum>(lan);
             int i = 0;
