@@ -100,70 +100,76 @@ namespace UniForm.Views
                 // any descendant control, then menu items, then toolbar items, then ribbon parts.
                 for (int i = 0; i < _viewcfg.ViewList.Count; i++)
                 {
-                    
-                    bool finded = false;
-                    controlName = _viewcfg.ViewList[i].ctrlname;
-                    if (controlName == "this")
+                    try
                     {
-                        ViewFunc.SetValue(this, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                        continue;
-                    }
-                    // Searching all children covers the whole tree. When names repeat, only the
-                    // first control found is set.
-                    var ctls = this.Controls.Find(_viewcfg.ViewList[i].ctrlname, true);
-                    if (ctls != null && ctls.Length != 0)
-                    {
-                        ViewFunc.SetValue(ctls[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                        continue;
-                    }
-
-                    foreach (var m in _menus)
-                    {
-                        var items = ((ToolStrip)m).Items.Find(controlName, true);
-                        if (items != null && items.Length != 0)
+                        bool finded = false;
+                        controlName = _viewcfg.ViewList[i].ctrlname;
+                        if (controlName == "this")
                         {
-                            ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                            finded = true;
-                            break;
+                            ViewFunc.SetValue(this, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                            continue;
+                        }
+                        // Searching all children covers the whole tree. When names repeat, only the
+                        // first control found is set.
+                        var ctls = this.Controls.Find(_viewcfg.ViewList[i].ctrlname, true);
+                        if (ctls != null && ctls.Length != 0)
+                        {
+                            ViewFunc.SetValue(ctls[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                            continue;
+                        }
+
+                        foreach (var m in _menus)
+                        {
+                            var items = ((ToolStrip)m).Items.Find(controlName, true);
+                            if (items != null && items.Length != 0)
+                            {
+                                ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                                finded = true;
+                                break;
+                            }
+                        }
+                        if (finded)
+                        {
+                            continue;
+                        }
+
+                        foreach (var m in _tools)
+                        {
+                            var items = ((ToolStrip)m).Items.Find(controlName, true);
+                            if (items != null && items.Length != 0)
+                            {
+                                ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                                finded = true;
+                                break;
+                            }
+                        }
+                        if (finded)
+                        {
+                            continue;
+                        }
+
+                        foreach (var m in _ribbons)
+                        {
+                            var items = FindControlFromRibbon(m, controlName);
+
+                            if (items != null)
+                            {
+                                ViewFunc.SetValue(items, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                                finded = true;
+                                break;
+                            }
                         }
                     }
-                    if (finded)
+                    catch (Exception ex)
                     {
-                        continue;
-                    }
-
-                    foreach (var m in _tools)
-                    {
-                        var items = ((ToolStrip)m).Items.Find(controlName, true);
-                        if (items != null && items.Length != 0)
-                        {
-                            ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                            finded = true;
-                            break;
-                        }
-                    }
-                    if (finded)
-                    {
-                        continue;
-                    }
-
-                    foreach (var m in _ribbons)
-                    {
-                        var items = FindControlFromRibbon(m, controlName);
-                        
-                        if (items != null)
-                        {
-                            ViewFunc.SetValue(items, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                            finded = true;
-                            break;
-                        }
+                        // A failing entry is logged by name and the remaining entries are still applied.
+                        Log.Error("Error when init control [" + controlName + "]  Info:" + ex.Message + ex.InnerException + ex.StackTrace);
                     }
                 }
             }
             catch (Exception ex)
             {
-                // The try wraps the whole loop, so one failing entry skips all later entries.
-                // controlName names the entry that failed.
+                // Each entry has its own catch, so only a failure outside the loop ends up here.
                 Log.Error("Error when init control [" + controlName + "]  Info:" + ex.Message + ex.InnerException + ex.StackTrace);
             }
         }

@@ -83,8 +83,8 @@ namespace UniStation.ViewsDock
         }
         /// <summary>
         /// Reads the ViewState file for this class's full type name and leaves the controls
-        /// untouched when the result is null. An exception stops the remaining entries and logs the
-        /// control name being applied.
+        /// untouched when the result is null. An entry that throws is logged with its control name
+        /// and skipped.
         /// </summary>
         public void RefreshViewCfg()
         {
@@ -96,37 +96,27 @@ namespace UniStation.ViewsDock
                 if (_viewcfg == null) return;
                 for (int i = 0; i < _viewcfg.ViewList.Count; i++)
                 {
-                    bool find = false;
-                    name = _viewcfg.ViewList[i].ctrlname;
-                    if (name == "this")
-                        ViewFunc.SetValue(this, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                    else
+                    try
                     {
-                        // Searches nested controls and uses the first name match. Strip items are
-                        // not controls, so they are only found in the strips UpdateView collected.
-                        Control[] findControls = this.Controls.Find(_viewcfg.ViewList[i].ctrlname, true);
-                        if (findControls != null && findControls.Length > 0)
-                        {
-                            ViewFunc.SetValue(findControls[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                        }
+                        bool find = false;
+                        name = _viewcfg.ViewList[i].ctrlname;
+                        if (name == "this")
+                            ViewFunc.SetValue(this, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
                         else
                         {
-                            //子菜单
-                            foreach (MenuStrip m in _menus)
+                            // Searches nested controls and uses the first name match. Strip items are
+                            // not controls, so they are only found in the strips UpdateView collected.
+                            Control[] findControls = this.Controls.Find(_viewcfg.ViewList[i].ctrlname, true);
+                            if (findControls != null && findControls.Length > 0)
                             {
-                                var findItems = m.Items.Find(name, true);
-                                if (findItems != null && findItems.Length > 0)
-                                {
-                                    ViewFunc.SetValue(findItems[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                    find = true;
-                                    break;
-                                }
+                                ViewFunc.SetValue(findControls[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
                             }
-                            if (!find)
+                            else
                             {
-                                foreach (ToolStrip t in _tools)
+                                //子菜单
+                                foreach (MenuStrip m in _menus)
                                 {
-                                    var findItems = t.Items.Find(name, true);
+                                    var findItems = m.Items.Find(name, true);
                                     if (findItems != null && findItems.Length > 0)
                                     {
                                         ViewFunc.SetValue(findItems[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
@@ -136,19 +126,37 @@ namespace UniStation.ViewsDock
                                 }
                                 if (!find)
                                 {
-                                    foreach (Ribbon ribbon in _ribbons)
+                                    foreach (ToolStrip t in _tools)
                                     {
-                                        var findItems = FindControlFromRibbon(ribbon, name);
-                                        if (findItems != null)
+                                        var findItems = t.Items.Find(name, true);
+                                        if (findItems != null && findItems.Length > 0)
                                         {
-                                            ViewFunc.SetValue(findItems, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                                            ViewFunc.SetValue(findItems[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
                                             find = true;
                                             break;
+                                        }
+                                    }
+                                    if (!find)
+                                    {
+                                        foreach (Ribbon ribbon in _ribbons)
+                                        {
+                                            var findItems = FindControlFromRibbon(ribbon, name);
+                                            if (findItems != null)
+                                            {
+                                                ViewFunc.SetValue(findItems, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
+                                                find = true;
+                                                break;
+                                            }
                                         }
                                     }
                                 }
                             }
                         }
+                    }
+                    catch (Exception ex)
+                    {
+                        // A failing entry is logged by name and the remaining entries are still applied.
+                        Log.Error("Error when init control [" + name + "]  Info:" + ex.Message + ex.InnerException + ex.StackTrace);
                     }
                 }
             }
