@@ -48,15 +48,9 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
                     {
                         label.Text = "1";
                     };
-                    label.Click += (s, e) =>
-                    {
-                        if (label.Text == "1")
-                        {
-                            label.Text = "0";
-                            return;
-                        }
-                        label.Text = "1";
-                    };
+                    // Removed first, so arrows that share a label toggle it once a click.
+                    label.Click -= Label_Click;
+                    label.Click += Label_Click;
                 }
                 label.TextChanged += (s, e) =>
                 {
@@ -102,6 +96,17 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
             // within that arrow's trace.
             bdingname = new List<string>();
             SetSourceNodes(bindPoint2, findbindPoints, BindPoints);
+        }
+
+        private static void Label_Click(object sender, EventArgs e)
+        {
+            var label = (Label)sender;
+            if (label.Text == "1")
+            {
+                label.Text = "0";
+                return;
+            }
+            label.Text = "1";
         }
 
         private void BindPoints(BindPoint bindPoint1, BindPoint bindPoint2)
