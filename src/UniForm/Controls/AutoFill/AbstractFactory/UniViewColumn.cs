@@ -13,13 +13,13 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
     /// </summary>
     public class UniViewColumn : UniViewHelp, IUniView
     {
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
             // Reset on every call, so the check against already bound views only covers this pass.
             bindcontrolViews = new List<ControlView>();
-            var controls = GetControls(contro11, type);
+            var controls = GetControls(control, type);
             var columnControlViews = GetControlViews(controls);
-            var pipelineControlViews = GetControlViews(GetControls(contro11, typeof(Pipeline)));
+            var pipelineControlViews = GetControlViews(GetControls(control, typeof(Pipeline)));
             columnControlViews.ForEach(c =>
             {
                 // The column is the first view, so its Diameter sets the touch radius and its

@@ -19,15 +19,15 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
         private List<BindPoint> findbindPoints;
         private List<string> bdingname;
 
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
             findbindPoints = new List<BindPoint>();
             bindcontrolViews = new List<ControlView>();
-            var controls = GetControls(contro11, type);
+            var controls = GetControls(control, type);
             var pipearrowControlViews = GetControlViews(controls);
-            var pipelineControlViews = GetControlViews(GetControls(contro11, typeof(Pipeline)));
+            var pipelineControlViews = GetControlViews(GetControls(control, typeof(Pipeline)));
             // The label list is collected but never used below.
-            var label = GetControls(contro11, typeof(Label));
+            var label = GetControls(control, typeof(Label));
 
             pipearrowControlViews.ForEach(c => SetBindPoints(pipelineControlViews, c, BindLink));
         }

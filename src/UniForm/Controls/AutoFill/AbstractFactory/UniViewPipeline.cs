@@ -12,10 +12,10 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
     /// </summary>
     public class UniViewPipeline : UniViewHelp, IUniView
     {
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
             bindcontrolViews = new List<ControlView>();
-            var controls = GetControls(contro11, type);
+            var controls = GetControls(control, type);
             var controlViews = GetControlViews(controls);
             controlViews.ForEach(c =>
             {

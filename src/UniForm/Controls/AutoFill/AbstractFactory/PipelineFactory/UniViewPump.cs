@@ -8,10 +8,10 @@ namespace UniForm.Controls.AutoFill.AbstractFactory.PipelineFactory
     /// </summary>
     public class UniViewPump : UniViewHelp, IUniView
     {
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
-            var pipelineControlViews = GetControlViews(GetControls(contro11, typeof(Pipeline)));
-            foreach (Pump pump in GetControls(contro11, type))
+            var pipelineControlViews = GetControlViews(GetControls(control, typeof(Pipeline)));
+            foreach (Pump pump in GetControls(control, type))
             {
                 // A pump has no shape of its own: its whole rectangle is what a pipe point must lie in.
                 var pumpView = new ShapeHelp().GetControlViewInfo(pump);

@@ -14,9 +14,9 @@ namespace UniForm.Controls.AutoFill.AbstractFactory.PipelineFactory
             ("SwitchBV", typeof(SwitchBV)), ("Pump", typeof(Pump)), ("PipeArrow", typeof(PipeArrow)),
         };
 
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
-            foreach (TabControl tabControl in GetControls(contro11, type))
+            foreach (TabControl tabControl in GetControls(control, type))
             {
                 tabControl.SelectedIndexChanged -= TabControl_SelectedIndexChanged;
                 tabControl.SelectedIndexChanged += TabControl_SelectedIndexChanged;

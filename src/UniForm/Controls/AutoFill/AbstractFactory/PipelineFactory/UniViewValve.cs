@@ -9,11 +9,11 @@ namespace UniForm.Controls.AutoFill.AbstractFactory.PipelineFactory
     /// </summary>
     public class UniViewValve : UniViewHelp, IUniView
     {
-        public void SetLink(Control contro11, Type type)
+        public void SetLink(Control control, Type type)
         {
             bindcontrolViews = new List<ControlView>();
-            var valveControlViews = GetControlViews(GetControls(contro11, type));
-            var pipelineControlViews = GetControlViews(GetControls(contro11, typeof(Pipeline)));
+            var valveControlViews = GetControlViews(GetControls(control, type));
+            var pipelineControlViews = GetControlViews(GetControls(control, typeof(Pipeline)));
             valveControlViews.ForEach(c => SetBindPoints(pipelineControlViews, c, BindLink));
         }
 
