@@ -17,7 +17,7 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
     public class UniViewPipeArrow : UniViewHelp, IUniView
     {
         private List<BindPoint> findbindPoints;
-        private List<string> bdingname;
+        private List<string> boundNames;
 
         public void SetLink(Control control, Type type)
         {
@@ -26,8 +26,8 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
             var controls = GetControls(control, type);
             var pipearrowControlViews = GetControlViews(controls);
             var pipelineControlViews = GetControlViews(GetControls(control, typeof(Pipeline)));
-            // The label list is collected but never used below.
-            var label = GetControls(control, typeof(Label));
+            // Caches the labels, so BindLink can find an arrow's label by name.
+            GetControls(control, typeof(Label));
 
             pipearrowControlViews.ForEach(c => SetBindPoints(pipelineControlViews, c, BindLink));
         }
@@ -94,7 +94,7 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
             findbindPoints.Add(bindPoint1);
             // Reset for each arrow, so one component can be bound once per arrow but once only
             // within that arrow's trace.
-            bdingname = new List<string>();
+            boundNames = new List<string>();
             SetSourceNodes(bindPoint2, findbindPoints, BindPoints);
         }
 
@@ -111,11 +111,11 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
 
         private void BindPoints(BindPoint bindPoint1, BindPoint bindPoint2)
         {
-            if (bdingname.Contains(bindPoint1.Name))
+            if (boundNames.Contains(bindPoint1.Name))
             {
                 return;
             }
-            bdingname.Add(bindPoint1.Name);
+            boundNames.Add(bindPoint1.Name);
             if (IsLinkInfo)
             {
                 Log.Error($"{bindPoint1.Name}({bindPoint1.PointID}) 绑定了载气入口 {bindPoint2.Name}({bindPoint2.PointID})");
@@ -124,13 +124,13 @@ namespace UniForm.Controls.AutoFill.AbstractFactory
             var pipeline = GetControl(bindPoint2.Name) as Pipeline;
             // A valve collects the source pipe's point 0 as a gas source. A pipe instead gets the
             // entry point marked as inflow.
-            if (control is Valve)
+            if (control is Valve valve)
             {
-                (control as Valve).SourceNodes.Add(pipeline.Points[0]);
+                valve.SourceNodes.Add(pipeline.Points[0]);
             }
-            else if (control is Pipeline)
+            else if (control is Pipeline enteredPipe)
             {
-                (control as Pipeline).Points[bindPoint1.PointID].Dir = PIPE_DIR.DIR_IN;
+                enteredPipe.Points[bindPoint1.PointID].Dir = PIPE_DIR.DIR_IN;
             }
         }
     }
