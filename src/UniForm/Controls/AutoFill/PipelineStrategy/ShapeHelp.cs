@@ -27,27 +27,27 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
             int diameter = 0;
             if (control is Pipeline pipeline)
             {
-                diameter = (control as Pipeline).Diameter;
+                diameter = pipeline.Diameter;
             }
             else if (control is Column column)
             {
                 // Columns get 5 extra pixels over their own diameter.
-                diameter = (control as Column).Diameter + 5;
+                diameter = column.Diameter + 5;
             }
-            else if (control is SwitchBV switchBV)
+            else if (control is SwitchBV)
             {
                 // Both terms use Height, so the result is Height * 0.25 * sqrt 2; for Height 40
                 // that is sqrt(100 + 100), truncated to 14.
-                float W = MathF.Pow(((Control)control).Height * 0.25F, 2);
-                float H = MathF.Pow(((Control)control).Height * 0.25F, 2);
+                float W = MathF.Pow(control.Height * 0.25F, 2);
+                float H = MathF.Pow(control.Height * 0.25F, 2);
                 diameter = (int)MathF.Sqrt(W + H);
             }
-            else if (control is Valve valve)
+            else if (control is Valve)
             {
                 // A valve 100 wide gives 100 / 10 + 5 = 15; integer division drops the remainder.
                 diameter = control.Width / 10 + 5;
             }
-            else if (control is PipeArrow pipeArrow)
+            else if (control is PipeArrow)
             {
                 diameter = (int)(control.Width * 0.3);
             }
