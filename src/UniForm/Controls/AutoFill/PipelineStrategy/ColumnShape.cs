@@ -9,13 +9,13 @@ public class ColumnShape : ShapeHelp, IShape
     /// </summary>
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.ShapePoints = new Dictionary<int, Point>
+        var view = GetControlViewInfo(control);
+        view.ShapePoints = new Dictionary<int, Point>
         {
-            { 0, new Point(point.Location.X, point.Location.Y + point.Size.Height / 2) },
-            { 1, new Point(point.Location.X + point.Size.Width, point.Location.Y + point.Size.Height / 2) }
+            { 0, new Point(view.Location.X, view.Location.Y + view.Size.Height / 2) },
+            { 1, new Point(view.Location.X + view.Size.Width, view.Location.Y + view.Size.Height / 2) }
         };
-        point.ShapeLine = new List<Line>();
-        return point;
+        view.ShapeLine = new List<Line>();
+        return view;
     }
 }

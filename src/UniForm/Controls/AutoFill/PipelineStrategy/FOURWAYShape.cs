@@ -6,17 +6,17 @@ public class FOURWAYShape : ShapeHelp, IShape
 {
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.SourceNodes = true;
-        point.ShapePoints = GetPoints(point.Location, point.Size);
-        point.ShapeLine = new List<Line>();
+        var view = GetControlViewInfo(control);
+        view.SourceNodes = true;
+        view.ShapePoints = GetPoints(view.Location, view.Size);
+        view.ShapeLine = new List<Line>();
         // Recomputed after the points are placed, capped at 15, as for the tee shapes.
         float W = MathF.Pow(control.Height * 0.5F, 2);
         float H = MathF.Pow(control.Width * 0.5F, 2);
-        point.Diameter = (int)MathF.Sqrt(W + H) - 1;
-        if (point.Diameter > 15)
-            point.Diameter = 15;
-        return point;
+        view.Diameter = (int)MathF.Sqrt(W + H) - 1;
+        if (view.Diameter > 15)
+            view.Diameter = 15;
+        return view;
     }
 
     /// <summary>

@@ -9,9 +9,9 @@ public class Rectangle1_2 : ShapeHelp, IShape
     /// </summary>
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.ShapePoints = GetLinePoints(point.Location, point.Size, new int[] { 1, 2 }, point.Diameter);
-        point.ShapeLine = GetShapeLine(point.Location, point.Size, point.Diameter, new List<Dock> { Dock.Top });
-        return point;
+        var view = GetControlViewInfo(control);
+        view.ShapePoints = GetLinePoints(view.Location, view.Size, new int[] { 1, 2 }, view.Diameter);
+        view.ShapeLine = GetShapeLine(view.Location, view.Size, view.Diameter, new List<Dock> { Dock.Top });
+        return view;
     }
 }

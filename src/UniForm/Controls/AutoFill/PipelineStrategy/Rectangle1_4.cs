@@ -12,11 +12,11 @@ public class Rectangle1_4 : ShapeHelp, IShape
 
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
+        var view = GetControlViewInfo(control);
         // Only corners 1 (top-left) and 4 (bottom-right) are exposed as connection points.
-        point.ShapePoints = GetLinePoints(point.Location, point.Size, new int[] { 1, 4 }, point.Diameter);
-        point.ShapeLine = GetShapeLine(point.Location, point.Size, point.Diameter, docks);
-        return point;
+        view.ShapePoints = GetLinePoints(view.Location, view.Size, new int[] { 1, 4 }, view.Diameter);
+        view.ShapeLine = GetShapeLine(view.Location, view.Size, view.Diameter, docks);
+        return view;
     }
 
     public Rectangle1_4(List<Dock> docks)

@@ -12,12 +12,12 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
         private List<Dock> docks = null;
         public ControlView GetControlView(Control control)
         {
-            var point = GetControlViewInfo(control);
+            var view = GetControlViewInfo(control);
             // Only corners 2 (top-right) and 3 (bottom-left) are connection points, so this suits
             // the other diagonal.
-            point.ShapePoints = GetLinePoints(point.Location, point.Size, new int[] { 2, 3 }, point.Diameter);
-            point.ShapeLine = GetShapeLine(point.Location, point.Size, point.Diameter, this.docks);
-            return point;
+            view.ShapePoints = GetLinePoints(view.Location, view.Size, new int[] { 2, 3 }, view.Diameter);
+            view.ShapeLine = GetShapeLine(view.Location, view.Size, view.Diameter, this.docks);
+            return view;
         }
 
         public Rectangle2_3(List<Dock> docks)

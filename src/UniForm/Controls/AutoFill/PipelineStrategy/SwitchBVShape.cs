@@ -6,12 +6,12 @@ public class SwitchBVShape : ShapeHelp, IShape
 {
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.SourceNodes = true;
+        var view = GetControlViewInfo(control);
+        view.SourceNodes = true;
         // Both ports sit three quarters of the way down, on the left and right sides.
-        point.ShapePoints = GetPoints(point.Location, point.Size);
-        point.ShapeLine = new List<Line>();
-        return point;
+        view.ShapePoints = GetPoints(view.Location, view.Size);
+        view.ShapeLine = new List<Line>();
+        return view;
     }
 
     private Dictionary<int, Point> GetPoints(Point location, Size size)

@@ -6,19 +6,19 @@ public class THREE2DOWNShape : ShapeHelp, IShape
 {
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.SourceNodes = true;
-        point.ShapePoints = GetPoints(point.Location, point.Size, point.Diameter);
-        point.ShapeLine = new List<Line>();
+        var view = GetControlViewInfo(control);
+        view.SourceNodes = true;
+        view.ShapePoints = GetPoints(view.Location, view.Size, view.Diameter);
+        view.ShapeLine = new List<Line>();
         // Diameter here is reset after the points are placed, so the points use the value from
         // GetControlViewInfo. For a 20 by 20 control this gives sqrt(100 + 100) - 1, truncated to
         // 13; it is capped at 15.
         float W = MathF.Pow(control.Height * 0.5F, 2);
         float H = MathF.Pow(control.Width * 0.5F, 2);
-        point.Diameter = (int)MathF.Sqrt(W + H) - 1;
-        if (point.Diameter > 15)
-            point.Diameter = 15;
-        return point;
+        view.Diameter = (int)MathF.Sqrt(W + H) - 1;
+        if (view.Diameter > 15)
+            view.Diameter = 15;
+        return view;
     }
 
     private Dictionary<int, Point> GetPoints(Point location, Size size, int Diameter)

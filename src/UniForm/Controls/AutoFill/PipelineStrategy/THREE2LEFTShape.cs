@@ -6,17 +6,17 @@ public class THREE2LEFTShape : ShapeHelp, IShape
 {
     public ControlView GetControlView(Control control)
     {
-        var point = GetControlViewInfo(control);
-        point.SourceNodes = true;
-        point.ShapePoints = GetPoints(point.Location, point.Size, point.Diameter);
-        point.ShapeLine = new List<Line>();
+        var view = GetControlViewInfo(control);
+        view.SourceNodes = true;
+        view.ShapePoints = GetPoints(view.Location, view.Size, view.Diameter);
+        view.ShapeLine = new List<Line>();
         // Same as the other tee shapes: recomputed after the points, capped at 15.
         float W = MathF.Pow(control.Height * 0.5F, 2);
         float H = MathF.Pow(control.Width * 0.5F, 2);
-        point.Diameter = (int)MathF.Sqrt(W + H) - 1;
-        if (point.Diameter > 15)
-            point.Diameter = 15;
-        return point;
+        view.Diameter = (int)MathF.Sqrt(W + H) - 1;
+        if (view.Diameter > 15)
+            view.Diameter = 15;
+        return view;
     }
 
     private Dictionary<int, Point> GetPoints(Point location, Size size, int Diameter)

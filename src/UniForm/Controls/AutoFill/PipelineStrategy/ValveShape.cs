@@ -7,13 +7,13 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
     {
         public ControlView GetControlView(Control control)
         {
-            var point = GetControlViewInfo(control);
-            point.SourceNodes = true;
+            var view = GetControlViewInfo(control);
+            view.SourceNodes = true;
             // The control must be a Valve, or the PortNum read fails.
             var valve = control as Valve;
-            point.ShapePoints = GetValvePoints(point.Location, point.Size, valve.PortNum);
-            point.ShapeLine = new List<Line>();
-            return point;
+            view.ShapePoints = GetValvePoints(view.Location, view.Size, valve.PortNum);
+            view.ShapeLine = new List<Line>();
+            return view;
         }
     }
 }
