@@ -102,7 +102,7 @@ namespace UniForm.Views
                 {
                     try
                     {
-                        bool finded = false;
+                        bool found = false;
                         controlName = _viewcfg.ViewList[i].ctrlname;
                         if (controlName == "this")
                         {
@@ -120,30 +120,30 @@ namespace UniForm.Views
 
                         foreach (var m in _menus)
                         {
-                            var items = ((ToolStrip)m).Items.Find(controlName, true);
+                            var items = m.Items.Find(controlName, true);
                             if (items != null && items.Length != 0)
                             {
                                 ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                finded = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (finded)
+                        if (found)
                         {
                             continue;
                         }
 
                         foreach (var m in _tools)
                         {
-                            var items = ((ToolStrip)m).Items.Find(controlName, true);
+                            var items = m.Items.Find(controlName, true);
                             if (items != null && items.Length != 0)
                             {
                                 ViewFunc.SetValue(items[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                finded = true;
+                                found = true;
                                 break;
                             }
                         }
-                        if (finded)
+                        if (found)
                         {
                             continue;
                         }
@@ -155,7 +155,7 @@ namespace UniForm.Views
                             if (items != null)
                             {
                                 ViewFunc.SetValue(items, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                finded = true;
+                                found = true;
                                 break;
                             }
                         }
@@ -202,7 +202,7 @@ namespace UniForm.Views
         /// </summary>
         private void SetControlParameter (string ctrlName, string paramname, string value)
         {
-            bool finded = false;
+            bool found = false;
             if (ctrlName == "this")
             {
                 ViewFunc.SetValue(this, paramname, value);
@@ -217,30 +217,30 @@ namespace UniForm.Views
 
             foreach (var m in _menus)
             {
-                var items = ((ToolStrip)m).Items.Find(ctrlName, true);
+                var items = m.Items.Find(ctrlName, true);
                 if (items != null && items.Length != 0)
                 {
                     ViewFunc.SetValue(items[0], paramname, value);
-                    finded = true;
+                    found = true;
                     break;
                 }
             }
-            if (finded)
+            if (found)
             {
                 return;
             }
 
             foreach (var m in _tools)
             {
-                var items = ((ToolStrip)m).Items.Find(ctrlName, true);
+                var items = m.Items.Find(ctrlName, true);
                 if (items != null && items.Length != 0)
                 {
                     ViewFunc.SetValue(items[0], paramname, value);
-                    finded = true;
+                    found = true;
                     break;
                 }
             }
-            if (finded)
+            if (found)
             {
                 return;
             }
@@ -251,7 +251,7 @@ namespace UniForm.Views
                 if (items != null)
                 {
                     ViewFunc.SetValue(items, paramname, value);
-                    finded = true;
+                    found = true;
                     break;
                 }
             }
