@@ -66,12 +66,12 @@ namespace UniStation.ViewsDock
                 {
                     // MenuStrip derives from ToolStrip, so it must be tested first or menus would
                     // land in _tools.
-                    if (control is MenuStrip)
-                        _menus.Add(control as MenuStrip);
-                    else if (control is ToolStrip)
-                        _tools.Add(control as ToolStrip);
-                    else if (control is Ribbon)
-                        _ribbons.Add(control as Ribbon);
+                    if (control is MenuStrip menuStrip)
+                        _menus.Add(menuStrip);
+                    else if (control is ToolStrip toolStrip)
+                        _tools.Add(toolStrip);
+                    else if (control is Ribbon ribbon)
+                        _ribbons.Add(ribbon);
                 }
                 RefreshViewCfg();
                 RefreshLocale();
@@ -98,7 +98,7 @@ namespace UniStation.ViewsDock
                 {
                     try
                     {
-                        bool find = false;
+                        bool found = false;
                         name = _viewcfg.ViewList[i].ctrlname;
                         if (name == "this")
                             ViewFunc.SetValue(this, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
@@ -120,11 +120,11 @@ namespace UniStation.ViewsDock
                                     if (findItems != null && findItems.Length > 0)
                                     {
                                         ViewFunc.SetValue(findItems[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                        find = true;
+                                        found = true;
                                         break;
                                     }
                                 }
-                                if (!find)
+                                if (!found)
                                 {
                                     foreach (ToolStrip t in _tools)
                                     {
@@ -132,11 +132,11 @@ namespace UniStation.ViewsDock
                                         if (findItems != null && findItems.Length > 0)
                                         {
                                             ViewFunc.SetValue(findItems[0], _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                            find = true;
+                                            found = true;
                                             break;
                                         }
                                     }
-                                    if (!find)
+                                    if (!found)
                                     {
                                         foreach (Ribbon ribbon in _ribbons)
                                         {
@@ -144,7 +144,7 @@ namespace UniStation.ViewsDock
                                             if (findItems != null)
                                             {
                                                 ViewFunc.SetValue(findItems, _viewcfg.ViewList[i].element, _viewcfg.ViewList[i].mString);
-                                                find = true;
+                                                found = true;
                                                 break;
                                             }
                                         }
@@ -176,11 +176,11 @@ namespace UniStation.ViewsDock
         {
             try
             {
-                foreach (string items in Localizer.GetAllKeys().Where(a => a.Contains(".")))
+                foreach (string key in Localizer.GetAllKeys().Where(a => a.Contains(".")))
                 {
                     //按照格式（ControlName.parametername:value）
-                    string[] arr = items.Split('.');
-                    SetControlParameter(arr[0], arr[1], Localizer[items]);
+                    string[] arr = key.Split('.');
+                    SetControlParameter(arr[0], arr[1], Localizer[key]);
                 }
             }
             catch (Exception ex)
@@ -195,7 +195,7 @@ namespace UniStation.ViewsDock
         /// </summary>
         private void SetControlParameter(string ctrlName, string paramname, string value)
         {
-            bool find = false;
+            bool found = false;
             if (ctrlName == "this")
             {
                 ViewFunc.SetValue(this, paramname, value);
@@ -216,23 +216,23 @@ namespace UniStation.ViewsDock
                 if (findItems != null && findItems.Length > 0)
                 {
                     ViewFunc.SetValue(findItems[0], paramname, value);
-                    find = true;
+                    found = true;
                     break;
                 }
             }
 
-            if (find) return;
+            if (found) return;
             foreach (var toolstrip in _tools)
             {
                 var findItems = toolstrip.Items.Find(ctrlName, true);
                 if (findItems != null && findItems.Length > 0)
                 {
                     ViewFunc.SetValue(findItems[0], paramname, value);
-                    find = true;
+                    found = true;
                     break;
                 }
             }
-            if (find) return;
+            if (found) return;
             foreach (var ribbon in _ribbons)
             {
                 var findItems = FindControlFromRibbon(ribbon, ctrlName);
@@ -240,12 +240,12 @@ namespace UniStation.ViewsDock
                 if (findItems != null)
                 {
                     ViewFunc.SetValue(findItems, paramname, value);
-                    find = true;
+                    found = true;
                     break;
                 }
             }
         }
-        private void DockDevice_Load(object sender, EventArgs e)
+        private void DockContentBase_Load(object sender, EventArgs e)
         {
 
         }
@@ -319,7 +319,7 @@ namespace UniStation.ViewsDock
             this.Name = "DockContentBase";
             this.TabText = "DockContentBase";
             this.Text = "DockContentBase";
-            this.Load += new System.EventHandler(this.DockDevice_Load);
+            this.Load += new System.EventHandler(this.DockContentBase_Load);
             this.Shown += new System.EventHandler(this.DockContentBase_Shown);
             this.ResumeLayout(false);
         }
