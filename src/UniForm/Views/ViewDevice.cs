@@ -179,21 +179,21 @@ namespace UniForm.Views
         /// Maps a data state to its display colour; unknown states fall back to gray like
         /// State_none.
         /// </summary>
-        protected Color GetColor(UniLib.DataDef.DataState state)
+        protected Color GetColor(DataState state)
         {
             try
             {
                 switch (state)
                 {
-                    case UniLib.DataDef.DataState.State_none:
+                    case DataState.State_none:
                         return Color.Gray;
-                    case UniLib.DataDef.DataState.State_error:
+                    case DataState.State_error:
                         return Color.Red;
-                    case UniLib.DataDef.DataState.State_normal:
+                    case DataState.State_normal:
                         return Color.Black;
-                    case UniLib.DataDef.DataState.State_warning:
+                    case DataState.State_warning:
                         return Color.Purple;
-                    case UniLib.DataDef.DataState.State_ok:
+                    case DataState.State_ok:
                         return Color.Green;
                     default:
                         return Color.Gray;
@@ -261,11 +261,11 @@ namespace UniForm.Views
                         var ctrls = Controls.Find(item.ctrlname,true);
                         if (ctrls != null&&ctrls.Length>0)
                         {
-                            foreach (var ctrl in ctrls[0].Controls)
+                            foreach (Control ctrl in ctrls[0].Controls)
                             {
-                                if(realStat.BindList.Find(a=>a.ctrlname ==((Control)ctrl).Name) == null)
+                                if(realStat.BindList.Find(a=>a.ctrlname ==ctrl.Name) == null)
                                 {
-                                    ((Control)ctrl).Text = mConfig.UsrCfg.DisplayPresUnit.GetDescription();
+                                    ctrl.Text = mConfig.UsrCfg.DisplayPresUnit.GetDescription();
                                 }
                             }
                         }
@@ -335,12 +335,12 @@ namespace UniForm.Views
                 for (int i = 0; i < showStat.ViewList.Count; i++)
                 {
                     ctrlname = showStat.ViewList[i].ctrlname;
-                    Control[] ctrl = Controls.Find(showStat.ViewList[i].ctrlname, true);
-                    if (ctrl.Length == 0)
+                    Control[] ctrls = Controls.Find(showStat.ViewList[i].ctrlname, true);
+                    if (ctrls.Length == 0)
                     {
                         continue;
                     }
-                    ViewFunc.SetValue(ctrl[0], showStat.ViewList[i].element, showStat.ViewList[i].mString);
+                    ViewFunc.SetValue(ctrls[0], showStat.ViewList[i].element, showStat.ViewList[i].mString);
                 }
                 for (int i = 0; i < showStat.BindList.Count; i++)
                 {
@@ -404,10 +404,9 @@ namespace UniForm.Views
                         continue;
                     }
                     var ctrl = ctrls[0];
-                    var visible = true;
                     if (ctrl is Label || ctrl is Panel)
                     {
-                        ctrl.Visible = visible && enabled;
+                        ctrl.Visible = enabled;
                     }
                     // The tag holds the bind index so the double-click handler can find the entry
                     // behind the control.
@@ -631,7 +630,7 @@ namespace UniForm.Views
         /// Writes go to realStat only, so live readings keep arriving while preview is shown
         /// without disturbing the preview values.
         /// </summary>
-        protected void Notify_DataChanged(System.Collections.Generic.List<DataStruct> data)
+        protected void Notify_DataChanged(List<DataStruct> data)
         {
             try
             {
