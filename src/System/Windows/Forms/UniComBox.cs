@@ -19,14 +19,14 @@ namespace System.Windows.Forms
             this.Items.Clear();
             ItemPairs.Clear();
             var names = System.Enum.GetNames(typeof(TEnum));
-            List<string> item = EnumExtension.GetDescs<TEnum>(lan);
+            List<string> descs = EnumExtension.GetDescs<TEnum>(lan);
             int i = 0;
 
             // Pairs names and descriptions by position and stops at the shorter list. An unpaired
             // name is returned unchanged by GetDesc.
-            for (; i < names.Length && i < item.Count; i++)
+            for (; i < names.Length && i < descs.Count; i++)
             {
-                ItemPairs[names[i]] = item[i];
+                ItemPairs[names[i]] = descs[i];
             }
             this.Items.AddRange(EnumExtension.GetDescs<TEnum>(lan).ToArray());
         }
