@@ -111,22 +111,22 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
         /// right and going clockwise on screen since y grows downward. For width 100 and 4 ports,
         /// port 0 sits at x + 90 and port 2 at x + 10.
         /// </summary>
-        public Dictionary<int, System.Drawing.Point> GetValvePoints(System.Drawing.Point point, Size size, int portNum)
+        public Dictionary<int, Point> GetValvePoints(Point point, Size size, int portNum)
         {
-            Dictionary<int, System.Drawing.Point> points = new Dictionary<int, System.Drawing.Point>();
+            Dictionary<int, Point> points = new Dictionary<int, Point>();
             for (int i = 0; i < portNum; i++)
             {
                 //按顺序画阀门的端口的位置
                 int x = Convert.ToInt32(size.Width * 2 / 5 * Math.Cos(2 * Math.PI * i / portNum)) + (size.Width / 2);
                 int y = Convert.ToInt32(size.Height * 2 / 5 * Math.Sin(2 * Math.PI * i / portNum)) + (size.Height / 2);
-                points.Add(i, new System.Drawing.Point(point.X + x, point.Y + y));
+                points.Add(i, new Point(point.X + x, point.Y + y));
             }
             return points;
         }
 
-        public Dictionary<int, System.Drawing.Point> GetLinePoints(System.Drawing.Point point, Size size, int[] ints, int diameter)
+        public Dictionary<int, Point> GetLinePoints(Point point, Size size, int[] ints, int diameter)
         {
-            Dictionary<int, System.Drawing.Point> points = new Dictionary<int, System.Drawing.Point>();
+            Dictionary<int, Point> points = new Dictionary<int, Point>();
             // A repeated id throws, since Dictionary.Add rejects duplicate keys.
             foreach (var item in ints)
             {
@@ -135,7 +135,7 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
             return points;
         }
 
-        private System.Drawing.Point GetPoint(System.Drawing.Point point, Size size, int id, int diameter)
+        private Point GetPoint(Point point, Size size, int id, int diameter)
         {
             if (id == 1)
             {
@@ -145,15 +145,15 @@ namespace UniForm.Controls.AutoFill.PipelineStrategy
             {
                 // Right and bottom corners are pulled in by the diameter so the point stays where
                 // a pipe of that width starts.
-                return new System.Drawing.Point(point.X + size.Width - diameter, point.Y);
+                return new Point(point.X + size.Width - diameter, point.Y);
             }
             else if (id == 3)
             {
-                return new System.Drawing.Point(point.X, point.Y + size.Height - diameter);
+                return new Point(point.X, point.Y + size.Height - diameter);
             }
             else if (id == 4)
             {
-                return new System.Drawing.Point(point.X + size.Width - diameter, point.Y + size.Height - diameter);
+                return new Point(point.X + size.Width - diameter, point.Y + size.Height - diameter);
             }
             // Any id outside 1 to 4 maps to the default point (0, 0).
             return default;
